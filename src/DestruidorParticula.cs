@@ -15,10 +15,10 @@ public class DestruidorParticula : MonoBehaviour
     }
 
     /// <summary>
-    /// This handler is empty, so particles that leave the screen stay alive.
+    /// A particle that leaves the screen is destroyed.
     /// </summary>
     private void OnBecameInvisible()
     {
-        
+        Destroy(gameObject);
     }
 }
