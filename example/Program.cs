@@ -99,7 +99,7 @@ public static class Program
         {
             yield return (g, depth);
             Canvas canvas = g.GetComponent<Canvas>();
-            foreach (var child in Shown(canvas && !canvas.enabled ? new GameObject[0] : g.transform.Cast<Transform>().Select(t => t.gameObject), depth + 1))
+            foreach ((GameObject, int) child in Shown(canvas && !canvas.enabled ? new GameObject[0] : g.transform.Cast<Transform>().Select(t => t.gameObject), depth + 1))
             {
                 yield return child;
             }
@@ -188,6 +188,7 @@ public static class Program
         }
         GameObject canvas = Make("Canvas", scene == 1 ? 0f : -7f);
         ButtonListener listener = canvas.AddComponent<ButtonListener>();
+        Canvas ui = canvas.AddComponent<Canvas>();
         if (scene == 3)
         {
             Make("Fundo").AddComponent<TrocaFundo>();
@@ -200,7 +201,7 @@ public static class Program
         {
             Make("BGM").AddComponent<BGMAudio>();
             NewGame newGame = canvas.AddComponent<NewGame>();
-            newGame.canvas = canvas.AddComponent<Canvas>();
+            newGame.canvas = ui;
             newGame.titulo = Make("Titulo", 0f, 2.5f);
             newGame.menu = Make("Menu", 0f, -1f);
             newGame.gordon = Make("Gordon", 5f, -1f, sprite: "gordon");
